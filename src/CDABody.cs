@@ -140,6 +140,12 @@ namespace generateHcCC
 
 
             HcCDAElement kElement = new HcCDAElement(_currentTargetNode, _xmlCDADocument, _xmlManager, _nameSpace);
+            kElement.ResetErrorWarn();
+
+            // 受診者の性別で正常範囲を選び、項目を書き出す
+            HcXmlItemInfo hcXmlItemInfo = _cdaTemplate.GetXmlItemInfo();
+            hcXmlItemInfo.SetSexCode(dPack.GetPrnSexCode());
+            kElement.WriteSuperEntry(hcXmlItemInfo, jlacCode, val, author);
 
             // エラー・ワーニング確認
             _errorCount += kElement.GetError();

@@ -63,7 +63,8 @@ namespace generateHcCC
                     // The code is concatenated into the XPath unquoted-escaped, so a code
                     // containing an apostrophe breaks the query; every member of the group is
                     // checked and the last one found wins.
-                    XmlNode node = _cdaDocument.SelectSingleNode("/hl7:ClinicalDocument/hl7:component/hl7:entry/hl7:observation/hl7:entryRelationship/hl7:observation/hl7:code[@code='"+code+"']", _xmlManager);                    
+                    // The group is looked for in the section being written (this element).
+                    XmlNode node = _cdaElement.SelectSingleNode("hl7:entry/hl7:observation/hl7:entryRelationship/hl7:observation/hl7:code[@code='"+code+"']", _xmlManager);
                     if( node!=null)
                     {
                         existNode  = node;

@@ -256,7 +256,7 @@ namespace generateHcCC
 
             // AlwaysOutput writes even when there are errors; OutputOnlyWhenErrorNonexistence
             // writes only with zero errors; any other level writes only with zero errors as well.
-            if( ( _CDADocument.GetError() == 0 && outputFlag != CDAErrorLevelManager.OutputLevel.OutputOnlyWhenErrorNonexistence ) ||
+            if( _CDADocument.GetError() == 0 ||
                 outputFlag == CDAErrorLevelManager.OutputLevel.AlwaysOutput )
             {
                 //ファイル出力

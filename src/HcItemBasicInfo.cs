@@ -27,9 +27,8 @@ namespace generateHcCC
         //ファイルリーダのコンストラクタ
         public HcItemBasicInfo(string path, string itemInfoFileName)
         {
-            // A backslash is joined onto the path, so a trailing separator in path produces a
-            // doubled one.
-            string itemInfoFilePath = path + "\\" + itemInfoFileName;
+            // The folder and file name are joined with the platform's separator.
+            string itemInfoFilePath = Path.Combine(path, itemInfoFileName);
             StreamReader xmlItemInfo = new StreamReader(itemInfoFilePath, Encoding.Default);
             //エクセルから作成されたCSV形式の基準値ファイルを読み込む
 

@@ -1914,6 +1914,23 @@ namespace generateHcCC
             return (string) _sortedRows[i][j]; 
         }
 
+        //-------------------------------------------
+        // 受診情報リストに項目を加える（同じJLAC10コードの行は上書きする）
+        //-------------------------------------------
+        public void AddItem(string catNo, string seqNo, string code17, string value, string niReason, string author, string section)
+        {
+            object[] values = new object[] { catNo, seqNo, code17, value, niReason, author, section };
+            DataRow row = _aDataTable.Rows.Find(code17);
+            if (row == null)
+            {
+                _aDataTable.Rows.Add(values);
+            }
+            else
+            {
+                row.ItemArray = values;
+            }
+        }
+
         // 最後に入力したXMLアイテムをJLAC10をキーにして引き出す
         public DataRow GetStoredRow(string jlac)
         {
