@@ -64,8 +64,9 @@ namespace generateHcCC
             ResetErrorWarn();
 
             // structuredBody is created only when absent; if the template already has one,
-            // _structuredNode stays null and Append cannot create new sections.
-            if (_xmlCDADocument.SelectSingleNode("/hl7:ClinicalDocument/hl7:component/hl7:structuredBody", _xmlManager) == null)
+            // new sections are appended to it.
+            _structuredNode = _xmlCDADocument.SelectSingleNode("/hl7:ClinicalDocument/hl7:component/hl7:structuredBody", _xmlManager);
+            if (_structuredNode == null)
             {
                 HcCDAElement kElement = new HcCDAElement(_currentTargetNode, _xmlCDADocument, _xmlManager, _nameSpace);
                 kElement.ResetErrorWarn();

@@ -95,12 +95,17 @@ namespace generateHcCC
                 }
 
                 // Both branches end here, so a grouped item is always added as an
-                // entryRelationship under the group observation, never as a direct entry.
-                entryElement.WriteEntryRelationshipObservation(hcXmlItemInfo, jlacCode, val, authorName);
+                // entryRelationship under the group observation, never as a direct entry. A
+                // rejected first member takes its new group entry away again.
+                if (entryElement.WriteEntryRelationshipObservation(hcXmlItemInfo, jlacCode, val, authorName) == null && existNode == null)
+                {
+                    _cdaElement.RemoveChild(entry);
+                    entry = null;
+                }
             }
 
-            // For a grouped item this is the group entry, not the new relationship; it stays null
-            // only when the item is ungrouped and validation failed.
+            // For a grouped item this is the group entry, not the new relationship; it is null
+            // when validation failed, unless the group entry already held another member.
             return entry;
         }
 
@@ -423,9 +428,8 @@ namespace generateHcCC
 			else if(dataType=="CD" || dataType=="CO")
 			{
 				int formatLen = hcXmlItemInfo.GetDataFormatLength( jlacCode).Length;
-                // This check uses character count while WriteObservation uses byte length, so a
-                // value can pass here and still be rejected there.
-                if (val.Length > formatLen)
+                // Byte length, as WriteObservation measures it.
+                if (Checker.GetByteLength(val) > formatLen)
                 {
                     #region エラーログ
                     ErrorLogHandler.SetErrorLevel("E");
@@ -445,7 +449,7 @@ namespace generateHcCC
 					// Int32.Parse throws on a missing or non-numeric length, which is reported as
 					// a definition-file error and fails the item.
 					int formatLen = Int32.Parse(hcXmlItemInfo.GetDataFormatLength( jlacCode));
-					if( val.Length > formatLen)
+					if( Checker.GetByteLength(val) > formatLen)
                     {
                         #region エラーログ
                         ErrorLogHandler.SetErrorLevel( "E");

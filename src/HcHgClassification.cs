@@ -213,7 +213,7 @@ namespace generateHcCC
             {
                 aisHit = 1;
             }
-            if ((aisHit == 0) && (_hdl < 40))
+            if ((aisHit == 0) && (_hdl > 0) && (_hdl < 40))
             {
                 aisHit = 1;
             }
@@ -448,7 +448,7 @@ namespace generateHcCC
             {
                 aisHit = 1;
             }
-            if ((aisHit == 0) && (_hdl < 40))
+            if ((aisHit == 0) && (_hdl > 0) && (_hdl < 40))
             {
                 aisHit = 1;
             }

@@ -29,7 +29,8 @@ namespace generateHcCC
         {
             // The folder and file name are joined with the platform's separator.
             string itemInfoFilePath = Path.Combine(path, itemInfoFileName);
-            StreamReader xmlItemInfo = new StreamReader(itemInfoFilePath, Encoding.Default);
+            // The reader is disposed even when a row makes the load throw.
+            using StreamReader xmlItemInfo = new StreamReader(itemInfoFilePath, Encoding.Default);
             //エクセルから作成されたCSV形式の基準値ファイルを読み込む
 
             string[] columnName;	//読み込み対象ファイルのデータ項目名を最後に読み込んだ行に分割して入れる配列

@@ -512,7 +512,7 @@ namespace generateHcCC
             try
             {
                 DateTime dummy;
-                DateTime.TryParse(_aCHServiceInfo.GetServiceDate(), DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dummy);
+                dummy = DateTime.ParseExact(_aCHServiceInfo.GetServiceDate(), "yyyyMMdd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None);
                 return 0;
             }
             catch
@@ -915,7 +915,7 @@ namespace generateHcCC
             try
             {
                 DateTime dummy;
-                DateTime.TryParse(chk, DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out dummy);
+                dummy = DateTime.ParseExact(chk, "yyyyMMdd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None);
                 return 0;
             }
             catch

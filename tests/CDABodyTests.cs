@@ -70,6 +70,10 @@ namespace generateHcCC.Tests
             Assert.Contains("value type=PQ value=80.0 unit=cm;interpretationCode code=N;referenceRange;", Observation(Waist));
             Assert.Contains("value type=CD code=1 codeSystem=1.2.392.200119.6.2101;", Observation(UrineSugar));
             Assert.Equal(0, _body.GetError());
+
+            // A second body on the same document adds its sections to the existing structuredBody.
+            new CDABody(_handler.GetTemplate(), _document.GetDocument()).Append("01030", Waist, "80", _pack);
+            Assert.Equal(4, Select("//hl7:structuredBody/hl7:component/hl7:section").Count);
         }
 
         [Fact]
@@ -124,12 +128,13 @@ namespace generateHcCC.Tests
             _body.Append(Section, "", "1", _pack);
             _body.Append(Section, Triglyceride, "abc", _pack);
             _body.Append(Section, Diagnosis, "要指導", "健診太郎", _pack);
+            _body.Append(Section, "9A751000000000001", "abc", _pack);
             string[] lines = TestSupport.CloseLog(log);
 
-            Assert.Equal(3, _body.GetError());
+            Assert.Equal(4, _body.GetError());
             Assert.Equal(1, Select("//hl7:entry").Count);
             Assert.StartsWith("E,P1,尿糖,1A020000000190111,E,コード型(CD)で文字長が長すぎる", lines[0]);
-            Assert.Equal(2, lines.Length);
+            Assert.Equal(3, lines.Length);
             Assert.Equal("要指導", Select("//hl7:observation/hl7:value")[0].InnerText);
             Assert.Equal("健診太郎", Select("//hl7:observation/hl7:author//hl7:name")[0].InnerText);
         }

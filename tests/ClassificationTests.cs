@@ -60,6 +60,10 @@ namespace generateHcCC.Tests
             Assert.Equal(4, hg.JudgeMetabo());
             hg.setBP(140, 0, 0, 70, 0, 0);
             Assert.Equal(3, hg.JudgeMetabo());
+
+            hg = Examinee(50);
+            hg.setLabo(90, 0, 100, 0);
+            Assert.Equal(4, hg.JudgeMetabo());
         }
 
         [Fact]
@@ -72,6 +76,9 @@ namespace generateHcCC.Tests
             hg.setQAnswer("2", "2", "2", "1");
             Assert.Equal(1, hg.JudgeHgClass());
             hg.setQAnswer("2", "2", "2", "");
+            Assert.Equal(4, hg.JudgeHgClass());
+            hg.setQAnswer("2", "2", "2", "2");
+            hg.setLabo(90, 0, 100, 0);
             Assert.Equal(4, hg.JudgeHgClass());
 
             hg = Examinee(70);

@@ -22,6 +22,7 @@ namespace generateHcCC.Tests
         [InlineData("sex", "3", "受診者の性別が不正")]
         [InlineData("birth", "19700231", "受診者の生年月日形式が不正")]
         [InlineData("hokenNo", "0613999", "保険者番号形式が不正")]
+        [InlineData("expiry", "20271332", "受診券の期限日付の形式が不正")]
         public void BadField_IsCountedAndLogged(string field, string bad, string message)
         {
             string log = TestSupport.OpenLog();
@@ -30,6 +31,10 @@ namespace generateHcCC.Tests
             if (field == "hokenNo")
             {
                 pack.SetHoken(bad, "１２３", "４５６７");
+            }
+            else if (field == "expiry")
+            {
+                pack.SetJushinken(bad, "12345678901");
             }
             else
             {
@@ -52,6 +57,16 @@ namespace generateHcCC.Tests
             Assert.Equal(0, pack.CheckData());
             Assert.Equal(1, pack.GetWarning());
             Assert.Equal(new[] { "W,P1,,受診券番号がない" }, TestSupport.CloseLog(log));
+        }
+
+        [Fact]
+        public void CheckServiceDate_CountsAnUnrealDate()
+        {
+            HcPrnDataPack pack = new HcCDAHandler(TestSupport.TemplatePath).GetPrnDataPack();
+            pack.SetServiceDate("20270228");
+            Assert.Equal(0, pack.CheckServiceDate());
+            pack.SetServiceDate("20270230");
+            Assert.True(pack.CheckServiceDate() > 0);
         }
     }
 }

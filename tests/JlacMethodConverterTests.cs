@@ -18,6 +18,7 @@ namespace generateHcCC.Tests
                 "# 3F070000002327101,A1,999",
                 "3F070000002327101,B2,272",
                 "ZZZZZZZZZZZZZZZZZ,B2,900",
+                "",
             });
             JlacMethodConverter converter = new JlacMethodConverter(path);
 

@@ -66,9 +66,8 @@ namespace HcCSV2XML
                 while (!sr.EndOfStream)
                 {
                     line = sr.ReadLine();
-                    // Lines starting with '#' are comments. An empty line throws
-                    // IndexOutOfRangeException here, because line[0] does not exist.
-                    if (line[0] != '#')
+                    // Lines starting with '#' are comments; empty lines are skipped.
+                    if (line.Length > 0 && line[0] != '#')
                     {
                         cols = line.Split(new char[] { ',' });
                         DataRow newRow = jlacMethodConvTable.NewRow();
