@@ -188,10 +188,7 @@ namespace generateHcCC
             SetCDAHeaderData( "窓口負担率追加健診", _HcPrnDataPack.GetCheckupCardOtherRate() );
 
             string kubun = _HcPrnDataPack.GetCheckupCardHumanDockKubun();
-            string gaku = _HcPrnDataPack.GetCheckupCardHumanDockAmount();
-            string rate = _HcPrnDataPack.GetCheckupCardHumanDockRate();
             string maxcode = _HcPrnDataPack.GetCheckupCardHumanDockMaxCode();
-            string maxgaku = _HcPrnDataPack.GetCheckupCardHumanDockMaxAmount();
             SetCDAHeaderData( "窓口負担区分人間ドック", _HcPrnDataPack.GetCheckupCardHumanDockKubun() );
             SetCDAHeaderData( "窓口負担額人間ドック", _HcPrnDataPack.GetCheckupCardHumanDockAmount() );
             SetCDAHeaderData( "窓口負担率人間ドック", _HcPrnDataPack.GetCheckupCardHumanDockRate() );

@@ -307,8 +307,7 @@ namespace generateHcCC
             // CheckJushinkenNo has three outcomes: -1 means no voucher number (warning only), 0
             // means valid, and a positive value means a bad format. The expiry date is looked at
             // only when a number is present (chk >= 0).
-            int chk =0;
-            chk = CheckJushinkenNo();
+            int chk = CheckJushinkenNo();
             if(chk < 0){
                 // 受診券番号がない場合、警告がでる
                 ErrorLogHandler.SetErrorMsg("受診券番号がない");
@@ -511,8 +510,7 @@ namespace generateHcCC
         {
             try
             {
-                DateTime dummy;
-                dummy = DateTime.ParseExact(_aCHServiceInfo.GetServiceDate(), "yyyyMMdd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None);
+                DateTime.ParseExact(_aCHServiceInfo.GetServiceDate(), "yyyyMMdd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None);
                 return 0;
             }
             catch
@@ -914,8 +912,7 @@ namespace generateHcCC
             string chk = _aCHPrnJushinken.GetHighDate();
             try
             {
-                DateTime dummy;
-                dummy = DateTime.ParseExact(chk, "yyyyMMdd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None);
+                DateTime.ParseExact(chk, "yyyyMMdd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None);
                 return 0;
             }
             catch
@@ -938,7 +935,7 @@ namespace generateHcCC
             // from the digit count.
             try
             {
-                long tmp = long.Parse(chk);
+                long.Parse(chk);
                 if (chk.Length != 8)
                 {
                     throw new System.Exception();
@@ -984,7 +981,7 @@ namespace generateHcCC
             // length both count as one error.
             try
             {
-                long tmp = long.Parse(chk);
+                long.Parse(chk);
                 if (chk.Length != 10)
                 {
                     throw new System.Exception();
@@ -1041,7 +1038,7 @@ namespace generateHcCC
             }
             try
             {
-                long tmp = long.Parse(chk);
+                long.Parse(chk);
                 return 0;
             }
             catch
