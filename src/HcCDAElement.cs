@@ -78,18 +78,18 @@ namespace generateHcCC
                     // The matched node is code under observation under entryRelationship under
                     // observation, so three ParentNode steps reach the shared group observation
                     // and a fourth reaches its entry.
-                    XmlNode entry2Entry=existNode.ParentNode.ParentNode.ParentNode;
-                    entry = entry2Entry.ParentNode;
-                    entryElement = new HcCDAElement(entry2Entry);
+                    XmlNode groupObservation=existNode.ParentNode.ParentNode.ParentNode;
+                    entry = groupObservation.ParentNode;
+                    entryElement = new HcCDAElement(groupObservation);
                 }
                 else
                 {
                     // No member of the group exists yet, so a new entry holds a group observation
                     // whose code gets nullFlavor NA through the empty string passed to
                     // AppendObservationCode.
-                    HcCDAElement he = new HcCDAElement(entry = AppendCDABodyElement("entry"));
+                    HcCDAElement newEntryElement = new HcCDAElement(entry = AppendCDABodyElement("entry"));
 
-                    XmlNode observationNode = he.AppendObservation();
+                    XmlNode observationNode = newEntryElement.AppendObservation();
                     entryElement = new HcCDAElement( observationNode);
                     entryElement.AppendObservationCode("");
                 }

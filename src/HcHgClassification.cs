@@ -55,13 +55,13 @@ namespace generateHcCC
             _sex = sex;
             _age = age;
         }
-        public void setFat(float vfa, float fukui_1, float fukui_2, float fukui_3, float bml)
+        public void setFat(float vfa, float fukui_1, float fukui_2, float fukui_3, float bmi)
         {
             _vfa = vfa;
             _fukui_1 = fukui_1;
             _fukui_2 = fukui_2;
             _fukui_3 = fukui_3;
-            _bmi = bml;
+            _bmi = bmi;
         }
 
         public void setBP(int sbp_1, int sbp_2, int otherSbp, int dbp_1, int dbp_2, int otherDbp)
@@ -290,8 +290,7 @@ namespace generateHcCC
             }
 
             // 該当項目数
-            int ha;
-            ha = aisHit + bpAisHit + bsAisHit;
+            int ha = aisHit + bpAisHit + bsAisHit;
 
             // With no abdominal obesity the result is 1 no matter what other data is missing, so
             // the 4 check below is never reached.
@@ -537,8 +536,7 @@ namespace generateHcCC
                 bFgSmOk = true;
             }
 
-            int ha;
-            ha = aisHit + bpAisHit + bsAisHit;
+            int ha = aisHit + bpAisHit + bsAisHit;
 
             // No waist and BMI under 25 means no guidance (3).
             if (bmiFukuiJudge == 0)
